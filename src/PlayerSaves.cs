@@ -53,8 +53,9 @@ public class PlayerSaves : MonoBehaviour
         if (!PlayerPrefs.HasKey("SavesGame"))
         {
             // Default() is not called here, so a new save keeps only the field initializers (zero
-            // counters, empty engine slots) rather than the starting values set in Default.
-            sv = new Save();
+            // counters, empty engine slots) rather than the starting values set in Default. It is
+            // read back through JsonUtility, as a loaded save is, so no nested object is null.
+            sv = JsonUtility.FromJson<Save>(JsonUtility.ToJson(new Save()));
             PlayerPrefs.SetString("SavesGame", JsonUtility.ToJson(sv));
             SpawnTutors();
             Tutors.instance.StartTutors(0);
@@ -248,8 +249,8 @@ public class Save
         delayStudioDelay = 0;
         delayReloadHealth = -1;
         delayCredit = -1;
-        // CardCreat must be non-null here; JsonUtility fills serializable class fields when
-        // loading, but a fresh Save leaves this field null unless something assigns it.
+        // CardCreat is never null here: the save was read through JsonUtility, which writes a null
+        // serializable class field as a default instance.
         CardCreat.delayTime = -1;
 
         disainPlayer = 10;
@@ -617,6 +618,29 @@ public class StudioParametr
     public int delayCoastMoney;
 
     public WorkerParametr[] ListWorker = new WorkerParametr[8];
+}
+
+/// <summary>
+/// Сотрудник студии. Структура: место в студии хранит свою копию карточки, так что следующая пачка
+/// карточек не меняет нанятого, а пустое место - это new WorkerParametr().
+/// </summary>
+[System.Serializable]
+public struct WorkerParametr
+{
+    public bool isMan;
+    public int FirstName;
+    public int LastName;
+    public int AvatarID;
+    public int Inf;
+    public int Class;
+    public int Money;
+    public int Disain;
+    public int Texnol;
+    public int Speed;
+    public int energi;
+    public int maxEnergi;
+    public int delayStopWork;
+    public bool inPlace;
 }
 
 [System.Serializable]

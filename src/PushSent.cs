@@ -90,7 +90,7 @@ public class PushSent : MonoBehaviour
     /// <summary>
     /// Data is added and counted before PushSMS, which reads the newest entry at KolSMS-1.
     /// </summary>
-    public void SetSMS(string Name, string Inf, string Money, int Id)
+    public void SetSMS(string Name, string Inf, string Money, int Id = 0)
     {
         _sms.Add(new SMS(Name, Inf, Money, Id));
         KolSMS += 1;
@@ -102,7 +102,7 @@ public class PushSent : MonoBehaviour
     /// Every call enqueues. Only the first call into an empty queue shows its item now; later items
     /// wait for CloseNews to chain them through ChekNews.
     /// </summary>
-    public void SetNews(int idPanel, string Text1, string Text2, int idFon, int idPress, float time = 2f, int idAct = 0)
+    public void SetNews(int idPanel, string Text1 = "", string Text2 = "", int idFon = 0, int idPress = 1, float time = 2f, int idAct = 0)
     {
         if (!isNews)
         {

@@ -363,7 +363,7 @@ public class StudioScript : MonoBehaviour
     public void SelectWorkerInStudio(int id)
     {
         idWorker = id;
-        PushSent.instance.SetNews(5);
+        PushSent.instance.SetNews(5, string.Empty, string.Empty, 0, 0);
 
     }
     public void RemoveWorkerInStudio()
