@@ -903,7 +903,7 @@ public class PlayerStats : MonoBehaviour
 
 
                 int y = 0;
-                for (int x = 9; x < 20; x++)
+                for (int x = 8; x < 20; x++)
                 {
                     // Each weekly download bar is filled relative to the game's peak week.
                     Imagedata[x].fillAmount = PlayerSaves.instance.sv.statsPlayer.IndiList[(9 - i)].DowlnWeek[y] / PlayerSaves.instance.sv.statsPlayer.IndiList[(9 - i)].DowlnMax;

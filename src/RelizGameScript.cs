@@ -105,7 +105,8 @@ public class RelizGameScript : MonoBehaviour
         {
             sv.bestScore = score;
         }
-        float rate = 10 * score / sv.bestScore - bag * 0.5f;
+        // Баги снимают оценку своей долей во всех очках игры.
+        float rate = 10 * score / sv.bestScore - 10 * bag / (texnol + disain + bag + 1);
         for (int i = 0; i < sv.TrendId.Length; i++)
         {
             if (sv.TrendId[i] == tematic)
