@@ -28,9 +28,8 @@ static class Scenes
         SceneKit.Under(menu, "PanelGoogleSave", menu.Panels[1]);
         SceneKit.Under(menu, "SurePanel", menu.Panels[1]);
         SceneKit.Under(menu, "Url", menu.Panels[1]);
-        SceneKit.UnderEach(menu, "NamePlayer", "SaveLocalPanels");
-        SceneKit.UnderEach(menu, "StudioName", "SaveLocalPanels");
-        SceneKit.UnderEach(menu, "Avatar", "SaveLocalPanels");
+        foreach (var field in new[] { "NamePlayer", "StudioName", "Avatar" })
+            SceneKit.Under(menu, field, menu.SaveLocalPanels[0]); // the local save's panel, shown when a save exists
         menu.NamePlayer[0].transform.SetParent(menu.conGame.transform);
         menu.StudioName[0].transform.SetParent(menu.conGame.transform);
         foreach (var field in new[] { "NamePlayerGoogle", "StudioNameGoogle", "AvatarGoogle", "RewriteGoogleSave" })
@@ -39,6 +38,7 @@ static class Scenes
         SceneKit.Under(menu, "PanelGoogleSaveTrueBttn", menu.PanelGoogleSave[1]);
         foreach (var go in menu.newsImg.Concat(menu.PanelGoogleSave).Append(menu.Panels[1]).Append(menu.SurePanel).Append(menu.updateGame))
             go.SetActive(false);
+        menu.audio.Play(); // the menu music plays on awake
         return kit.Roots.Append(kit.Prefabs).ToArray();
     }
 
