@@ -156,9 +156,8 @@ static class Scenes
     static Transform Ball(SceneKit kit, string clip)
     {
         var ball = SceneKit.Child(kit.Prefabs, clip);
-        ball.AddComponent<Balls>();
+        ball.AddComponent<Balls>().BallTE = SceneKit.Child(ball, "Text").AddComponent<Text>();
         SceneKit.Clips(ball, (clip, 0.5f));
-        SceneKit.Child(ball, "Text").AddComponent<Text>();
         return ball.transform;
     }
 
@@ -266,6 +265,8 @@ static class Scenes
             SceneKit.Under(reliz, f, bottom["Creat"]);
         SceneKit.Under(menu, "StudioVkladki", bottom["Studio"]);
 
+        SceneKit.Legacy(menu.ChangePanel, ("ChangePanel", 1f));
+        menu.ChangePanel.SetActive(false);
         menu.Studio.enabled = false;
         menu.StatsPanel.enabled = false;
         SceneKit.Under(menu, "StatsVkladki", menu.StatsPanel.gameObject);
@@ -326,15 +327,16 @@ static class Scenes
 
         SceneKit.Under(studio, "Workerobj", menu.Studio.gameObject);
         SceneKit.Under(studio, "GGobj", menu.Studio.gameObject);
+        // The worker's texts and images come before its balls' panel: the code finds them by their order.
         foreach (var worker in studio.Workerobj)
         {
             worker.AddComponent<Image>();
-            SceneKit.Child(worker, "SharPannel");
             SceneKit.Shape(worker, 2, 2);
+            SceneKit.Child(worker, "SharPannel");
             worker.SetActive(false);
         }
-        SceneKit.Child(studio.GGobj, "SharPannel");
         SceneKit.Shape(studio.GGobj, 0, 2);
+        SceneKit.Child(studio.GGobj, "SharPannel");
         foreach (var f in new[] { "StudioName", "StudioInf", "StudioZdanie", "StudioZdanieImg", "StudioZdanieTE", "StudioimgGraf", "StudioUpdate" })
             SceneKit.Under(studio, f, menu.StudioVkladki[0]);
         foreach (var f in new[] { "ViewPanel", "CreatPanel" }) SceneKit.Under(studio, f, menu.StudioVkladki[1]);

@@ -6,6 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Balls : MonoBehaviour
 {
+    public Text BallTE;
+
     public void PlayAnim()
     {
         GetComponent<Animator>().SetTrigger("Play");
@@ -13,7 +15,7 @@ public class Balls : MonoBehaviour
 
     public void SetText(string value)
     {
-        GetComponentInChildren<Text>().text = value;
+        BallTE.text = value;
     }
 
     /// <summary>
