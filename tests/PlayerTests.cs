@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -24,8 +23,7 @@ public class PlayerTests
     }
 
     /// <summary>The Google network has no interstitial to show.</summary>
-    static void NoInterstitial() =>
-        typeof(AdManager).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AdManager.Instance, new InterstitialAd("none"));
+    static void NoInterstitial() => InterstitialAd.NoFill = true;
 
     static int Cards(Play play, string text) => play.Screen.Split('\n').Count(l => l.Contains("SMS(Clone)") && l.Contains(text));
 
