@@ -22,12 +22,13 @@ public class WorkTests
         Assert.True(done());
     }
 
-    /// <summary>A small job whose hacker must come: 4 + 4 points, and MGDelay is 5..7.</summary>
+    /// <summary>A small job whose hacker must come: 8 points, MGDelay 5..7. One skill only, so the last two
+    /// points can't fall in the hacker's frame (the job would end under him, and a win would not close him).</summary>
     static MiniGame Hacker(Play play)
     {
-        Offer(play, 0, 4, 4, 400, 125);
+        Offer(play, 0, 8, 0, 400, 125);
         play.Do("MenuManager.JobsPanel", "Frilance.SelectFrilance 0");
-        Until(play, () => MiniGame.instance.MiniGamePanel.enabled, 60);
+        Until(play, () => MiniGame.instance.MiniGamePanel.enabled, 90);
         Assert.True(Times.instance.pauseBool);
         return MiniGame.instance;
     }
@@ -117,7 +118,7 @@ public class WorkTests
     public void WhenTheHackersTimeRunsOutTheJobGrowsByAFifth()
     {
         using var play = new Play().NewGame();
-        Offer(play, 0, 30, 30, 3000, 125);
+        Offer(play, 0, 12, 0, 1200, 125);
         play.Do("MenuManager.JobsPanel", "Frilance.SelectFrilance 0");
         Until(play, () => MiniGame.instance.MiniGamePanel.enabled, 90);
         var job = play.Sv.selectFrilanceWork;
