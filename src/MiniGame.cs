@@ -218,10 +218,10 @@ public class MiniGame : MonoBehaviour
 		{
 			if (PlayerSaves.instance.sv.workBool)
 			{
+				PushSent.instance.SetSMS(LangManager.Instance.lng.IzdatelFrilance[PlayerSaves.instance.sv.selectFrilanceWork.izdatel], "Нам не понравилось, сделайте так.", "<color=#FFC300>+" + (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f) + "</color>  <color=#2AC4EC>+" + (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f) + "</color>", 0);
 				// Each share grows by 20%, truncated by the int cast: 10 becomes 12 and 4 stays 4.
 				PlayerSaves.instance.sv.selectFrilanceWork.texnolShar += (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f);
 				PlayerSaves.instance.sv.selectFrilanceWork.disainShar += (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f);
-				PushSent.instance.SetSMS(LangManager.Instance.lng.IzdatelFrilance[PlayerSaves.instance.sv.selectFrilanceWork.izdatel], "Нам не понравилось, сделайте так.", "<color=#FFC300>+" + (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f) + "</color>  <color=#2AC4EC>+" + (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f) + "</color>", 0);
 			}
 
 			if (PlayerSaves.instance.sv.gameCreatBool)

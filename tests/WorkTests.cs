@@ -128,6 +128,7 @@ public class WorkTests
         Assert.Equal(left.texnolShar + left.texnolShar / 5, job.texnolShar);
         Assert.Equal(left.disainShar + left.disainShar / 5, job.disainShar);
         Assert.Contains("SMSpanel/Text1: Нам не понравилось, сделайте так.", play.Screen);
+        Assert.Contains($"Text0: <color=#FFC300>+{left.texnolShar / 5}</color>  <color=#2AC4EC>+{left.disainShar / 5}</color>", play.Screen);
         Assert.True(play.Sv.workBool);
     }
 
