@@ -149,10 +149,8 @@ public class StudioTests
         Assert.False(MenuManager.instance.MenuMusic.isPlaying);
         play.Do("MenuManager.RadioSwitch", "PlayerStats.SwitchMusic 1");
         Assert.Equal((false, 1), (play.Sv.musicDIS, play.Sv.whatMus));
-        play.Do("MenuManager.SelectVkladkaStats 0", "PlayerStats.OpenChangeAvatar true", "PlayerStats.SelectAvatar 4");
-        Assert.True(PlayerStats.instance.Reklamabttn.interactable);
-        play.Do("PlayerStats.SelectAvatar 2");
-        Assert.False(PlayerStats.instance.Reklamabttn.interactable);
+        play.Do("MenuManager.SelectVkladkaStats 1");
+        Assert.DoesNotContain("StatsVkladki[2]", play.Screen);
         play.Do("MenuManager.StatsPanelOpen false");
         Assert.False(Times.instance.pauseBool || MenuManager.instance.StatsPanel.enabled);
     }
