@@ -33,12 +33,12 @@ public class AchievementTests
         using var play = new Play().NewGame();
         play.Sv.LVL = 10;
         play.Sv.statsPlayer.moneyFrillance = 9999;
-        CreateGameTests.Days(play, 1);
+        play.Days(1);
         var unlocked = Enumerable.Range(0, 35).Where(i => play.Sv.unlockAchivment[i].State).ToArray();
         Assert.Equal(new[] { 6, 7 }, unlocked);
         Assert.Equal(9999, play.Sv.unlockAchivment[24].Vaule);
         play.Sv.LVL = 5;
-        CreateGameTests.Days(play, 1);
+        play.Days(1);
         Assert.True(play.Sv.unlockAchivment[7].State);
         Assert.Equal(5, play.Sv.unlockAchivment[8].Vaule);
     }

@@ -5,18 +5,6 @@ using Xunit;
 /// <summary>The rewards behind a video (AdManager): each route gives its reward, a video not watched to the end none.</summary>
 public class AdTests
 {
-    static long Money
-    {
-        get => (long)PlayerStats.instance.Data.Money;
-        set => PlayerStats.instance.Data.Money = new Securelong(value);
-    }
-
-    static void Until(Play play, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f) play.Do("wait 0.5");
-        Assert.True(done());
-    }
-
     [Fact]
     public void AtZeroEnergyTheVideoGivesTheEnergyBack()
     {
@@ -25,7 +13,7 @@ public class AdTests
         (offer.texnolShar, offer.disainShar, offer.moneyWork, offer.timeWork, offer.allTimeWork) = (200, 200, 9000, 125, 125);
         play.Do("MenuManager.JobsPanel", "Frilance.SelectFrilance 0");
         play.Sv.energi = 3;
-        Until(play, () => PushSent.instance.PanelNews[0].activeInHierarchy, 20);
+        play.Until(() => PushSent.instance.PanelNews[0].activeInHierarchy, 20);
         Assert.Equal(0, play.Sv.energi);
         Assert.True(PushSent.instance.ReklamaDie.interactable);
 
@@ -61,18 +49,18 @@ public class AdTests
         using var play = new Play().NewGame();
         (play.Sv.year, play.Sv.delayPriz) = (8, 0);
         var stats = PlayerStats.instance;
-        Until(play, () => stats.PrizB.activeSelf, 6);
+        play.Until(() => stats.PrizB.activeSelf, 6);
         Assert.Contains("SMSpanel/Text1: Зацени, что принес!", play.Screen);
-        var before = (Money, (long)stats.Data.Fans, play.Sv.op, play.Sv.sience);
+        var before = (play.Money, (long)stats.Data.Fans, play.Sv.op, play.Sv.sience);
 
         Advertisement.NextResult = ShowResult.Skipped;
         play.Do("PlayerStats.ReklamaPriz");
         Assert.True(stats.PrizB.activeSelf);
-        Assert.Equal(before, (Money, (long)stats.Data.Fans, play.Sv.op, play.Sv.sience));
+        Assert.Equal(before, (play.Money, (long)stats.Data.Fans, play.Sv.op, play.Sv.sience));
         play.Do("PlayerStats.ReklamaPriz");
         Assert.False(stats.PrizB.activeSelf);
         Assert.Equal(20, play.Sv.delayPriz);
-        Assert.NotEqual(before, (Money, (long)stats.Data.Fans, play.Sv.op, play.Sv.sience));
+        Assert.NotEqual(before, (play.Money, (long)stats.Data.Fans, play.Sv.op, play.Sv.sience));
         Assert.Contains("SMSpanel/Text2: Кот", play.Screen);
     }
 
@@ -80,7 +68,7 @@ public class AdTests
     public void TheVideoShortensTheRecruitingSearchToFiveDays()
     {
         using var play = new Play().NewGame();
-        Money = 100000;
+        play.Money = 100000;
         play.Do("MenuManager.ShopPanel", "MenuManager.SelectVkladka 6", "ShopScript.PressTimeCH 1");
         Advertisement.NextResult = ShowResult.Skipped;
         play.Do("ShopScript.BuyCode");
@@ -95,18 +83,18 @@ public class AdTests
     {
         using var play = new Play().NewGame();
         // In debt, one day left of the bank's 45 (the state the job starts from).
-        Money = -4000;
+        play.Money = -4000;
         play.Sv.delayCredit = 1;
-        Until(play, () => PushSent.instance.PanelNews[2].activeInHierarchy, 12);
+        play.Until(() => PushSent.instance.PanelNews[2].activeInHierarchy, 12);
         Assert.Contains("InfoSob: У нас проблемы. Банк требует", play.Screen);
         play.Do("wait 2");
         Assert.True(PushSent.instance.PressNews[5].activeInHierarchy && PushSent.instance.ReklamaCredit.interactable);
 
         Advertisement.NextResult = ShowResult.Skipped;
         play.Do("PlayerStats.ReklamaCredit");
-        Assert.Equal(-4000, Money);
+        Assert.Equal(-4000, play.Money);
         play.Do("PlayerStats.ReklamaCredit");
-        Assert.Equal(1500, Money);
+        Assert.Equal(1500, play.Money);
         Assert.Equal(-1, play.Sv.delayCredit);
         Assert.False(PushSent.instance.PanelNews[2].activeInHierarchy);
     }

@@ -5,17 +5,6 @@ using Xunit;
 /// <summary>Jobs 13-15: the concept screen, the stages, debugging, the release, the sales and the statistics.</summary>
 public class CreateGameTests
 {
-    /// <summary>Plays on for that many game days, pressing the OK of each news pop-up as it comes; a stage's
-    /// screen waiting for the player stops it.</summary>
-    internal static void Days(Play play, int days)
-    {
-        for (int day = play.Sv.day; days > 0 && !PushSent.instance.StageOn; play.Do("wait 0.5"))
-        {
-            if (PushSent.instance.PressPanel.activeSelf) play.Do("PushSent.CloseNews");
-            if (play.Sv.day != day) (day, days) = (play.Sv.day, days - 1);
-        }
-    }
-
     static int LearnedTopic(Play play) => play.Sv.sortTematiks[0];
 
     static void Concept(Play play, string name, int genre, int topic, int platform = 0) =>
@@ -47,16 +36,16 @@ public class CreateGameTests
 
         for (int stage = 1; stage <= 3; stage++)
         {
-            while (!MiniIndi.instance.StagePanel[0].activeSelf) Days(play, 1);
+            while (!MiniIndi.instance.StagePanel[0].activeSelf) play.Days(1);
             Assert.Equal(stage, play.Sv.CreatGame.Stage);
             Assert.Contains("StagePanel[0]/InfStage: Foo", play.Screen);
             play.Do("MiniIndi.Polzunok1 40", "MiniIndi.Polzunok3 20", "MiniIndi.NextPage");
             Assert.True(play.Sv.CreatGame.TimeStage > 0);
         }
-        while (play.Sv.CreatGame.Stage != 4) Days(play, 1);
+        while (play.Sv.CreatGame.Stage != 4) play.Days(1);
         int points = play.Sv.CreatGame.TexnolBall + play.Sv.CreatGame.DisainBall;
         Assert.True(points > 0);
-        Days(play, 2);
+        play.Days(2);
         play.Do("MenuManager.CreatPanel");
         Assert.Contains("Creat/NameGameTE: Foo", play.Screen);
         Assert.Contains("Creat/BagTE: " + play.Sv.CreatGame.BagBall, play.Screen);
@@ -70,10 +59,10 @@ public class CreateGameTests
         Assert.Equal((1, game.rate, 1), (play.Sv.statsPlayer.allGameKol, play.Sv.statsPlayer.avergRate, play.Sv.statsPlayer.kolIndi));
 
         long before = PlayerStats.instance.Data.Money;
-        Days(play, 7);
+        play.Days(7);
         Assert.Equal(1, game.CountWeek);
         Assert.Equal(before + game.Money, (long)PlayerStats.instance.Data.Money);
-        Days(play, 78);
+        play.Days(78);
         Assert.Empty(play.Sv.gameReliz);
         Assert.False(play.Sv.gameRelizBool);
         Assert.Equal((game.Money, game.Money, (int)game.DowlnAll), (play.Sv.statsPlayer.moneyGame, play.Sv.statsPlayer.maxMoney, play.Sv.statsPlayer.maxDowln));
@@ -162,7 +151,7 @@ public class CreateGameTests
         var game = play.Sv.gameReliz[0];
         game.rate = 6;
         (game.CountWeek, game.CountDay) = (11, 83);
-        Days(play, 1);
+        play.Days(1);
         Assert.Equal(new[] { 8f, 6f, 5f, 0f }, top.Take(4).Select(g => g.rate));
         Assert.Same(game, top[1]);
         Assert.False(play.Sv.gameRelizBool);
@@ -183,11 +172,11 @@ public class CreateGameTests
         play.Do("RelizGameScript.BuyAdBoost 0", "RelizGameScript.BuyAdBoost 0");
         Assert.Equal((true, 1.3f), (game.Adboost[0], game.KoefAdBoost[0]));
         Assert.Equal(8500, (long)PlayerStats.instance.Data.Money);
-        Days(play, 3);
+        play.Days(3);
         Assert.Equal((false, true, 1f), (game.Adboost[0], game.CooldownTime[0], game.KoefAdBoost[0]));
         play.Do("RelizGameScript.BuyAdBoost 0");
         Assert.False(game.Adboost[0]);
-        Days(play, 7);
+        play.Days(7);
         Assert.False(game.CooldownTime[0]);
         play.Do("RelizGameScript.BuyAdBoost 0");
         Assert.True(game.Adboost[0]);

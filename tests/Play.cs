@@ -33,6 +33,30 @@ public sealed class Play : IDisposable
 
     public string DataFile(string name) => Path.Combine(data, name);
 
+    public long Money
+    {
+        get => PlayerStats.instance.Data.Money;
+        set => PlayerStats.instance.Data.Money = new Securelong(value);
+    }
+
+    /// <summary>Plays on until the condition holds, at most that long.</summary>
+    public void Until(Func<bool> done, float seconds, float step = 0.2f)
+    {
+        for (float t = 0; t < seconds && !done(); t += step) Do(FormattableString.Invariant($"wait {step}"));
+        Assert.True(done());
+    }
+
+    /// <summary>Plays on for that many game days, pressing the OK of each news pop-up as it comes; a stage's
+    /// screen waiting for the player stops it.</summary>
+    public void Days(int days)
+    {
+        for (int day = Sv.day; days > 0 && !PushSent.instance.StageOn; Do("wait 0.5"))
+        {
+            if (PushSent.instance.PressPanel.activeSelf) Do("PushSent.CloseNews");
+            if (Sv.day != day) (day, days) = (Sv.day, days - 1);
+        }
+    }
+
     /// <summary>Scene 1 with no save, through the start tutorial.</summary>
     public Play NewGame(string name = "Ann")
     {

@@ -8,21 +8,9 @@ using Xunit;
 /// <summary>Jobs 17-21: the shop's computer parts, devices, books, donations and recruiting.</summary>
 public class ShopTests
 {
-    static long Money
-    {
-        get => (long)PlayerStats.instance.Data.Money;
-        set => PlayerStats.instance.Data.Money = new Securelong(value);
-    }
-
     /// <summary>Text number n of every shown block of that kind, in order.</summary>
     static string[] Column(Play play, string block, int n) => play.Screen.Split('\n')
         .Where(l => l.Contains($"/{block}(Clone)/Text{n}: ")).Select(l => l.Substring(l.IndexOf(": ") + 2)).ToArray();
-
-    static void Until(Play play, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f) play.Do("wait 0.5");
-        Assert.True(done());
-    }
 
     /// <summary>The "not enough money" notice: panel 2, its OK button 2 s later, closed by it.</summary>
     static void Notice(Play play)
@@ -42,20 +30,20 @@ public class ShopTests
     {
         using var play = new Play().NewGame();
         play.Sv.LVL = 12;
-        Money = 12000;
+        play.Money = 12000;
         play.Do("MenuManager.ShopPanel", "MenuManager.SelectVkladka 1", "MenuManager.SelectVkladkaAvito 1");
         var lng = LangManager.Instance.lng;
         Assert.Equal(lng.CPU.Select(c => c.name), Column(play, "BlockAvitia", 0));
         Assert.Equal(new[] { "Выбрано", "Купить", "Купить", "Купить", "LVL 17" }, Column(play, "BlockAvitia", 4).Take(5));
         play.Do("ShopScript.Buy 4");
-        Assert.Equal(12000, Money);
+        Assert.Equal(12000, play.Money);
 
         play.Do("ShopScript.Buy 1");
-        Assert.Equal(8210, Money);
+        Assert.Equal(8210, play.Money);
         Assert.Equal(new[] { "Выбрано", "Выбрать" }, Column(play, "BlockAvitia", 4).Take(2));
         play.Do("ShopScript.Buy 1", "MenuManager.SelectVkladkaAvito 6", "ShopScript.Buy 1", "ShopScript.Buy 1",
             "MenuManager.SelectVkladkaAvito 5", "ShopScript.Buy 1", "ShopScript.Buy 1");
-        Assert.Equal(1205, Money);
+        Assert.Equal(1205, play.Money);
         var room = play.Sv.roomSetting;
         Assert.Equal((1, 1, 1), (room.cpu, room.monitor, room.corpus));
         Assert.Equal(new[] { "Выбрать", "Выбрано" }, Column(play, "BlockAvitia", 4).Take(2));
@@ -66,7 +54,7 @@ public class ShopTests
         // Too little money for a CPU: the notice, and nothing bought.
         play.Do("MenuManager.SelectVkladkaAvito 1", "ShopScript.Buy 2");
         Assert.False(play.Sv.unlockCPU[2]);
-        Assert.Equal(1205, Money);
+        Assert.Equal(1205, play.Money);
         Notice(play);
     }
 
@@ -74,13 +62,13 @@ public class ShopTests
     public void IvidelOffersOnlyTheDevicesAlreadyOut()
     {
         using var play = new Play().NewGame();
-        Money = 20000;
+        play.Money = 20000;
         var lng = LangManager.Instance.lng;
         play.Do("MenuManager.ShopPanel", "MenuManager.SelectVkladka 2", "MenuManager.SelectVkladkaIvidel 1");
         Assert.Equal(lng.Console.Take(2).Select(c => c.name), Column(play, "BlockIvidel", 0));
         Assert.Equal(new[] { "Выбрано", "Купить" }, Column(play, "BlockIvidel", 3));
         play.Do("ShopScript.BuyIvidel 1", "ShopScript.BuyIvidel 1");
-        Assert.Equal(5500, Money);
+        Assert.Equal(5500, play.Money);
         Assert.Equal(1, play.Sv.roomSetting.console);
         Assert.Equal(new[] { "Выбрать", "Выбрано" }, Column(play, "BlockIvidel", 3));
         Assert.Same(ShopScript.instance.ConsoleImg[1], RoomManager.instance.Console.sprite);
@@ -89,7 +77,7 @@ public class ShopTests
 
         // The day before a console comes out (the state the job starts from); the calendar brings it.
         (play.Sv.day, play.Sv.mouth, play.Sv.year) = (19, 4, 7);
-        Until(play, () => play.Sv.day == 20, 6);
+        play.Until(() => play.Sv.day == 20, 6);
         Assert.Contains("SMSpanel/Text1: В магазине доступен новый продукт!", play.Screen);
         play.Do("wait 2", "PushSent.CloseNews", "MenuManager.SelectVkladkaIvidel 1");
         Assert.Equal(lng.Console.Take(3).Select(c => c.name), Column(play, "BlockIvidel", 0));
@@ -126,18 +114,18 @@ public class ShopTests
     {
         using var play = new Play().NewGame();
         play.Sv.isStudio = true;
-        Money = 600000;
+        play.Money = 600000;
         var shop = ShopScript.instance;
         play.Do("MenuManager.ShopPanel", "MenuManager.SelectVkladka 6", "ShopScript.PressPriceCH 2", "ShopScript.PressTimeCH 0");
         Assert.Contains("HarPriceCH[0]: Шансы: /  / <color=#2374BFFF>100%</color> / <color=#7529D3FF>20%</color> / <color=#F8D97FFF>0.8%</color>", play.Screen);
         play.Do("ShopScript.BuyCode");
-        Assert.Equal(100000, Money);
+        Assert.Equal(100000, play.Money);
         Assert.Equal(7, play.Sv.CardCreat.delayTime);
         Assert.Contains("TimeCH[0]: Идет поиск кандидатов: / 8 д", play.Screen);
         Assert.False(shop.SelectParametr[0].activeInHierarchy);
 
         // A week later the pack arrives through the news queue and its screen opens.
-        Until(play, () => shop.CardParent.enabled, 60);
+        play.Until(() => shop.CardParent.enabled, 60);
         Assert.Equal(28, play.Sv.day);
         Assert.True(Times.instance.pauseBool);
         Assert.Same(shop.PachkaSprite[0], shop.Pachka.sprite);
@@ -178,13 +166,13 @@ public class ShopTests
 
         // The no-ads branches: the fast search needs no video, food gives the full 75.
         Advertisement.NextResult = ShowResult.Skipped;
-        Money = 60000;
+        play.Money = 60000;
         play.Do("MenuManager.SelectVkladka 6", "ShopScript.PressTimeCH 1", "ShopScript.BuyCode");
         Assert.Equal(5, play.Sv.CardCreat.delayTime);
         play.Sv.energi = 40;
-        Until(play, () => PlayerStats.instance.UpEnergi.interactable, 6);
+        play.Until(() => PlayerStats.instance.UpEnergi.interactable, 6);
         play.Do("PlayerStats.ReklamaHealth");
-        Assert.Equal((100f, 9650L), (play.Sv.energi, Money));
+        Assert.Equal((100f, 9650L), (play.Sv.energi, play.Money));
     }
 
     [Fact]

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Jobs 23-25: the studio and its workers, engines, the profile.</summary>
 public class StudioTests
 {
-    static long Money => PlayerStats.instance.Data.Money;
-
     /// <summary>A studio as StudioPreset leaves it, with one worker in seat 0.</summary>
     static Play Studio(Play play, int energy = 100)
     {
@@ -23,14 +21,14 @@ public class StudioTests
     {
         using var play = new Play().NewGame();
         PlayerStats.instance.Data.Money = new Securelong(700000);
-        CreateGameTests.Days(play, 1);
+        play.Days(1);
         Assert.Contains("пора расширяться", play.Screen);
         play.Do("wait 2.1", "PushSent.PressBuy true", "wait 0.6");
         Assert.Contains("StudioStageTE: " + LangManager.Instance.lng.StudioTutorStage[0], play.Screen);
         play.Do("Tutors.NextPage_Studio", "Tutors.PressNameStudio Mega", "Tutors.NextPage_Studio");
         while (Tutors.instance) play.Do("Tutors.NextPage_Studio");
         Assert.True(play.Sv.isStudio);
-        Assert.Equal(("Mega", 50000L, 30), (play.Sv.Studio.Name, Money, play.Sv.Studio.delayCoastMoney));
+        Assert.Equal(("Mega", 50000L, 30), (play.Sv.Studio.Name, play.Money, play.Sv.Studio.delayCoastMoney));
         Assert.True(ShopScript.instance.CardParent.enabled);
 
         play.Do("ShopScript.CreatCard", "ShopScript.SelectChangherWorker 1", "ShopScript.SureWorker");
@@ -63,9 +61,9 @@ public class StudioTests
         play.Do("MenuManager.ChangePlace", "wait 2.1", "PushSent.PressBuy false");
         Assert.Equal(7, play.Sv.delayStudioDelay);
         Assert.Contains("Я напишу позже", play.Screen);
-        CreateGameTests.Days(play, 7);
+        play.Days(7);
         Assert.DoesNotContain("пора расширяться", play.Screen);
-        CreateGameTests.Days(play, 1);
+        play.Days(1);
         Assert.Contains("пора расширяться", play.Screen);
     }
 
@@ -74,8 +72,8 @@ public class StudioTests
     {
         using var play = Studio(new Play().NewGame(), energy: 9);
         play.Sv.Studio.delayCoastMoney = 0;
-        CreateGameTests.Days(play, 1);
-        Assert.Equal(10000L - 15000 - 4600, Money);
+        play.Days(1);
+        Assert.Equal(10000L - 15000 - 4600, play.Money);
         Assert.Contains("(зарплаты)", play.Screen);
         Assert.Equal(30, play.Sv.Studio.delayCoastMoney);
 
@@ -83,10 +81,10 @@ public class StudioTests
         play.Do("Frilance.SelectFrilance " + Enumerable.Range(0, 5).OrderBy(i => -play.Sv.frilanceWork[i].texnolShar).First(), "wait 3");
         Assert.Contains("Workerobj[0]/Text1: " + LangManager.Instance.lng.FirstNameM[1], play.Screen);
         Assert.Contains("Workerobj[0]/SharPannel/", play.Screen);
-        CreateGameTests.Days(play, 1);
+        play.Days(1);
         Assert.Equal(4, play.Sv.Studio.ListWorker[0].energi);
         play.Sv.Studio.ListWorker[0].energi = 0;
-        CreateGameTests.Days(play, 1);
+        play.Days(1);
         Assert.Equal(100, play.Sv.Studio.ListWorker[0].energi);
         Assert.InRange(play.Sv.Studio.ListWorker[0].delayStopWork, 3, 7);
     }
@@ -97,11 +95,11 @@ public class StudioTests
         using var play = Studio(new Play().NewGame());
         PlayerStats.instance.Data.Money = new Securelong(400000);
         play.Do("MenuManager.StudioPanel", "StudioScript.UnlockZdanieLVL");
-        Assert.Equal((0, 0, 400000L), (play.Sv.Studio.Number, play.Sv.Studio.Stage, Money));
+        Assert.Equal((0, 0, 400000L), (play.Sv.Studio.Number, play.Sv.Studio.Stage, play.Money));
         Assert.False(StudioScript.instance.StudioUpdate.activeSelf);
         PlayerStats.instance.Data.Money = new Securelong(500000);
         play.Do("StudioScript.UnlockZdanieLVL");
-        Assert.Equal((1, 0, 50000L), (play.Sv.Studio.Number, play.Sv.Studio.Stage, Money));
+        Assert.Equal((1, 0, 50000L), (play.Sv.Studio.Number, play.Sv.Studio.Stage, play.Money));
         Assert.Contains("StudioZdanie: Этап: 2 / Уровень: 1/5", play.Screen);
     }
 
@@ -126,7 +124,7 @@ public class StudioTests
         var engine = play.Sv.Engien[1];
         Assert.Equal(("Eng", 2, 3f, 16800), (engine.name, engine.idIcon, engine.lvl, engine.coast));
         Assert.Equal(new[] { true, false, false, false, false }, engine.FunctionDisain);
-        Assert.Equal((70, 10000L - 16800), (play.Sv.sience, Money));
+        Assert.Equal((70, 10000L - 16800), (play.Sv.sience, play.Money));
         Assert.Contains("PanelBlocEngien[1]/Text0: Eng", play.Screen);
 
         play.Do("StudioScript.PressEngien 1", "wait 2.1", "PushSent.PressYesNo true");

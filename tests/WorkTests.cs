@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>Jobs 11, 12 and 16: freelance, the hacker's mini-game, knowledge.</summary>
 public class WorkTests
 {
-    static long Money => (long)PlayerStats.instance.Data.Money;
-
     /// <summary>Gives offer n the terms a test needs (the state the job starts from).</summary>
     static FrilanceWork Offer(Play play, int n, int texnol, int disain, int pay, float time)
     {
@@ -16,19 +14,13 @@ public class WorkTests
         return offer;
     }
 
-    static void Until(Play play, Func<bool> done, float seconds, float step = 0.2f)
-    {
-        for (float t = 0; t < seconds && !done(); t += step) play.Do(FormattableString.Invariant($"wait {step}"));
-        Assert.True(done());
-    }
-
     /// <summary>A small job whose hacker must come: 8 points, MGDelay 5..7. One skill only, so the last two
     /// points can't fall in the hacker's frame (the job would end under him, and a win would not close him).</summary>
     static MiniGame Hacker(Play play)
     {
         Offer(play, 0, 8, 0, 400, 125);
         play.Do("MenuManager.JobsPanel", "Frilance.SelectFrilance 0");
-        Until(play, () => MiniGame.instance.MiniGamePanel.enabled, 90);
+        play.Until(() => MiniGame.instance.MiniGamePanel.enabled, 90);
         Assert.True(Times.instance.pauseBool);
         return MiniGame.instance;
     }
@@ -51,7 +43,7 @@ public class WorkTests
         }
 
         Offer(play, 2, 3, 3, 500, 125);
-        var before = Money;
+        var before = play.Money;
         play.Do("Frilance.SelectFrilance 2", "MenuManager.JobsPanel");
         Assert.True(play.Sv.workBool);
         var slot = play.Sv.frilanceWork[2];
@@ -61,8 +53,8 @@ public class WorkTests
         // While the job runs the other offers can't be taken.
         Assert.All(new[] { 0, 1, 3, 4 }, i => Assert.False(Frilance.instance.JobSelectButton[i].interactable));
 
-        Until(play, () => !play.Sv.workBool, 120);
-        Assert.Equal(before + 500, Money);
+        play.Until(() => !play.Sv.workBool, 120);
+        Assert.Equal(before + 500, play.Money);
         Assert.Equal(500, play.Sv.statsPlayer.moneyFrillance);
         Assert.Contains("SMSpanel/Text0: <color=#30B454>+500</color>", play.Screen);
         Assert.True(Frilance.instance.JobSelectButton[0].interactable);
@@ -73,10 +65,10 @@ public class WorkTests
     {
         using var play = new Play().NewGame();
         Offer(play, 0, 60, 60, 1000, 5);
-        var before = Money;
+        var before = play.Money;
         play.Do("MenuManager.JobsPanel", "Frilance.SelectFrilance 0");
-        Until(play, () => !play.Sv.workBool, 30);
-        Assert.Equal(before - 350, Money);
+        play.Until(() => !play.Sv.workBool, 30);
+        Assert.Equal(before - 350, play.Money);
         Assert.Equal(0, play.Sv.statsPlayer.moneyFrillance);
         Assert.Contains("SMSpanel/Text0: <color=#C93131>-350</color>", play.Screen);
     }
@@ -120,11 +112,11 @@ public class WorkTests
         using var play = new Play().NewGame();
         Offer(play, 0, 12, 0, 1200, 125);
         play.Do("MenuManager.JobsPanel", "Frilance.SelectFrilance 0");
-        Until(play, () => MiniGame.instance.MiniGamePanel.enabled, 90);
+        play.Until(() => MiniGame.instance.MiniGamePanel.enabled, 90);
         var job = play.Sv.selectFrilanceWork;
         var left = (job.texnolShar, job.disainShar);
         // Checked on the frame it closes, before the work ticks go on.
-        Until(play, () => !MiniGame.instance.MiniGamePanel.enabled, 7.6f, 0.02f);
+        play.Until(() => !MiniGame.instance.MiniGamePanel.enabled, 7.6f, 0.02f);
         Assert.Equal(left.texnolShar + left.texnolShar / 5, job.texnolShar);
         Assert.Equal(left.disainShar + left.disainShar / 5, job.disainShar);
         Assert.Contains("SMSpanel/Text1: Нам не понравилось, сделайте так.", play.Screen);
