@@ -72,7 +72,7 @@ sealed class SceneKit
     /// sprite or clip, an array of the length the code needs, an instance of a serializable class.</summary>
     public void Fill(MonoBehaviour script)
     {
-        foreach (var f in Fields(script.GetType()).Where(f => !f.DeclaringType.Namespace?.StartsWith("UnityEngine") ?? true))
+        foreach (var f in Cloner.SerializedFields(script.GetType()).Where(f => !f.DeclaringType.Namespace?.StartsWith("UnityEngine") ?? true))
             f.SetValue(script, Value(f.FieldType, f.GetValue(script), script.GetType().Name + "." + f.Name, script.gameObject, f.Name));
     }
 
@@ -86,11 +86,6 @@ sealed class SceneKit
 
     static IEnumerable<MonoBehaviour> Scripts(GameObject go) =>
         go.GetComponent<MonoBehaviour>() is MonoBehaviour mb && mb.GetType().Assembly == typeof(PlayerSaves).Assembly ? new[] { mb } : new MonoBehaviour[0];
-
-    static IEnumerable<FieldInfo> Fields(Type type) =>
-        type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly
-                        && !(f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1));
 
     object Value(Type type, object current, string key, GameObject owner, string label)
     {
@@ -115,7 +110,7 @@ sealed class SceneKit
             && type.Assembly == typeof(PlayerSaves).Assembly)
         {
             var instance = current ?? (type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : RuntimeHelpers.GetUninitializedObject(type));
-            foreach (var f in Fields(type))
+            foreach (var f in Cloner.SerializedFields(type))
                 f.SetValue(instance, Value(f.FieldType, f.GetValue(instance), type.Name + "." + f.Name, owner, label + "." + f.Name));
             return instance;
         }

@@ -8,9 +8,9 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    static class Cloner
+    public static class Cloner
     {
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        internal static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             var source = original as GameObject ?? ((Component)(object)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -41,7 +41,7 @@ namespace UnityEngine
         }
 
         /// <summary>The fields Unity keeps in a scene or prefab: public or [SerializeField], not multidimensional.</summary>
-        internal static IEnumerable<FieldInfo> SerializedFields(Type type) =>
+        public static IEnumerable<FieldInfo> SerializedFields(Type type) =>
             type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly
                             && !(f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1));
