@@ -333,7 +333,6 @@ static class Scenes
             worker.AddComponent<Image>();
             SceneKit.Shape(worker, 2, 2);
             SceneKit.Child(worker, "SharPannel");
-            worker.SetActive(false);
         }
         SceneKit.Shape(studio.GGobj, 0, 2);
         SceneKit.Child(studio.GGobj, "SharPannel");

@@ -290,9 +290,9 @@ public class Save
         {
             for (int i = 0; i < Studio.ListWorker.Length; i++)
             {
-                // A maxEnergi of 0 means the field was absent from the stored JSON, so it gets the
-                // default of 100.
-                if (Studio.ListWorker[i].maxEnergi == 0)
+                // A seated worker's maxEnergi of 0 means the field was absent from the stored JSON,
+                // so it gets the default of 100; an empty seat keeps 0 and never reaches a worker's row.
+                if (Studio.ListWorker[i].inPlace && Studio.ListWorker[i].maxEnergi == 0)
                 {
                     Studio.ListWorker[i].maxEnergi = 100;
                 }

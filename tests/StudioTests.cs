@@ -72,11 +72,16 @@ public class StudioTests
     {
         using var play = Studio(new Play().NewGame(), energy: 9);
         play.Sv.Studio.delayCoastMoney = 0;
+        // Quit and continue: the game goes on in the flat, seat 1 stays empty.
+        Engine.Quit();
+        Host.Launch();
+        play.Do("StartMenu.StartGames", "wait 1.2");
         play.Days(1);
         Assert.Equal(10000L - 15000 - 4600, play.Money);
         Assert.Contains("(зарплаты)", play.Screen);
-        Assert.Equal(30, play.Sv.Studio.delayCoastMoney);
+        Assert.Equal((30, 12), (play.Sv.Studio.delayCoastMoney, play.Sv.Studio.ListWorker[0].energi));
 
+        play.Do("MenuManager.ChangePlace", "wait 0.6");
         play.Sv.Studio.ListWorker[0].energi = 9;
         play.Do("Frilance.SelectFrilance " + Enumerable.Range(0, 5).OrderBy(i => -play.Sv.frilanceWork[i].texnolShar).First(), "wait 3");
         Assert.Contains("Workerobj[0]/Text1: " + LangManager.Instance.lng.FirstNameM[1], play.Screen);
@@ -87,6 +92,8 @@ public class StudioTests
         play.Days(1);
         Assert.Equal(100, play.Sv.Studio.ListWorker[0].energi);
         Assert.InRange(play.Sv.Studio.ListWorker[0].delayStopWork, 3, 7);
+        play.Days(7); // the empty seat's rest ends too
+        Assert.Equal(0, play.Sv.Studio.ListWorker[1].maxEnergi);
     }
 
     [Fact]
