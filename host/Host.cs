@@ -58,12 +58,14 @@ public static class Host
         switch (word)
         {
             case "wait":
-                Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) return "wait needs seconds, not '" + argument + "'";
+                Engine.Run(seconds);
                 return "";
             case "screen":
                 return Screen();
             case "key":
-                Engine.PressKey(Enum.Parse<KeyCode>(argument));
+                if (!Enum.TryParse<KeyCode>(argument, out var key)) return "no key '" + argument + "'";
+                Engine.PressKey(key);
                 break;
             default:
                 output = Click(word, argument);
@@ -87,15 +89,19 @@ public static class Host
                                  && m.GetParameters().Length >= (argument == null ? 0 : 1));
         if (method == null) return "no " + target + (argument == null ? "()" : "(argument)");
         var parameters = method.GetParameters();
-        var values = parameters.Select((p, i) => i == 0 && argument != null ? Convert(argument, p.ParameterType) : p.DefaultValue).ToArray();
         try
         {
+            var values = parameters.Select((p, i) => i == 0 && argument != null ? Convert(argument, p.ParameterType) : p.DefaultValue).ToArray();
             method.Invoke(component, values);
         }
         catch (TargetInvocationException e)
         {
             Engine.Errors.Add(e.InnerException);
             return e.InnerException.ToString();
+        }
+        catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
+        {
+            return "can't read '" + argument + "' as " + parameters[0].ParameterType.Name + ": " + e.Message;
         }
         return "";
     }

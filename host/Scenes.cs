@@ -32,6 +32,7 @@ static class Scenes
             SceneKit.Under(menu, field, menu.SaveLocalPanels[0]); // the local save's panel, shown when a save exists
         menu.NamePlayer[0].transform.SetParent(menu.conGame.transform);
         menu.StudioName[0].transform.SetParent(menu.conGame.transform);
+        menu.Avatar[0].transform.SetParent(menu.conGame.transform);
         foreach (var field in new[] { "NamePlayerGoogle", "StudioNameGoogle", "AvatarGoogle", "RewriteGoogleSave" })
             SceneKit.Under(menu, field, menu.PanelGoogleSave[0]);
         SceneKit.Under(menu, "PanelGoogleSaveTrue", menu.PanelGoogleSave[1]);

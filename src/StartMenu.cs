@@ -100,10 +100,11 @@ public class StartMenu : MonoBehaviour {
         {
             sv = JsonUtility.FromJson<Save>(PlayerPrefs.GetString("SavesGame"));
 
-            // A save whose first tutorial flag is false is discarded, and Start re-runs once
-            // without the key to show the new-game panel.
+            // A save whose first tutorial flag is false is discarded, sv is emptied as on a first
+            // start, and Start re-runs once without the key to show the new-game panel.
             if (!sv.tutors[0]) {
                 PlayerPrefs.DeleteKey("SavesGame");
+                sv = new Save();
                 Start();
                 return;
             }

@@ -36,6 +36,30 @@ public class CloudSaveTests
     }
 
     [Fact]
+    public void ADroppedSaveIsNoLocalSaveAndLeavesTheCloudCopy()
+    {
+        using var play = new Play();
+        void Drop()
+        {
+            PlayerPrefs.SetString("SavesGame", JsonUtility.ToJson(new Save { namePlayer = "Bob" }));
+            Host.Launch();
+            play.Do("StartMenu.Setting true");
+        }
+        Drop();
+        Assert.Contains("PanelGoogleSaveTrue: Создай свою историю в главном меню!", play.Screen);
+        Assert.False(StartMenu.Instance.PanelGoogleSaveTrueBttn.activeSelf);
+
+        play.NewGame("Ann");
+        Engine.Quit();
+        Host.Launch();
+        play.Do("StartMenu.Setting true", "StartMenu.UpdateSave");
+        Drop();
+        Assert.False(PlayerPrefs.HasKey("SavesGame"));
+        Assert.Contains("PanelGoogleSave[0]/NamePlayerGoogle: Ann", play.Screen);
+        Assert.False(StartMenu.Instance.RewriteGoogleSave.activeSelf);
+    }
+
+    [Fact]
     public void ACloudSaveOfAnotherVersionIsOfferedAsAnUpgrade()
     {
         using var play = new Play();

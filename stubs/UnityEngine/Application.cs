@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public static int targetFrameRate;
         public static string version = "1.0";
-        public static SystemLanguage systemLanguage =
+        public static readonly SystemLanguage systemLanguage =
             System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName switch
             {
                 "ru" => SystemLanguage.Russian, "be" => SystemLanguage.Belarusian, "uk" => SystemLanguage.Ukrainian,
