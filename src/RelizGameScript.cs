@@ -91,7 +91,6 @@ public class RelizGameScript : MonoBehaviour
         MenuManager.instance.ChekButtonCreat();
         MenuManager.instance.MusicvStartReliz();
 
-        PlayerStats.instance.ChangeFans(false, new Securelong((long)(game.rate * game.rate * game.idGamesize * 3)));
         PushSent.instance.SetNews(2, string.Empty, "Игра <color=#1A7EA7>" + game.nameGame + "</color> вышла!\n" + game.infGame + "\n\nОценка критиков: <color=#1A7EA7>" + game.rate.ToString("#0.0") + "</color>/10", 0, 1);
         Startifonreliz();
     }
@@ -120,7 +119,7 @@ public class RelizGameScript : MonoBehaviour
 
     /// <summary>
     /// Каждый игровой день: скачивания от оценки, фанатов, шумихи, доли платформы и рекламы;
-    /// каждые 7 дней - выплата за неделю; после 12-й недели продажи заканчиваются.
+    /// каждые 7 дней - выплата за неделю и фанаты с нее; после 12-й недели продажи заканчиваются.
     /// </summary>
     public void UpdateStatPanels()
     {
@@ -174,7 +173,9 @@ public class RelizGameScript : MonoBehaviour
             }
         }
         float platform = Mathf.Clamp(sv.platformProc[game.idPlatform] / 20f, 0.1f, 5);
-        float fans = 1 + (long)PlayerStats.instance.Data.Fans / 1000f;
+        // Фанаты поднимают скачивания мягко: 50000 фанов - меньше чем втрое, и недельная выручка
+        // остается в int при любом их числе.
+        float fans = 1 + Mathf.Log10(1 + (long)PlayerStats.instance.Data.Fans / 1000f);
         float dowln = game.rate * game.rate * 10 * game.idGamesize * fans * game.hype * platform * boost;
         game.DowlnWeek[game.CountWeek] += (int)dowln;
         game.DowlnAll += (int)dowln;
@@ -185,6 +186,8 @@ public class RelizGameScript : MonoBehaviour
             game.Money += money;
             game.DowlnMax = Mathf.Clamp(game.DowlnWeek[game.CountWeek], game.DowlnMax, float.MaxValue);
             PlayerStats.instance.ChangeMoney(false, new Securelong(money));
+            // Фанаты приходят с продажами: доля недельной выручки по оценке (при 10 - 5%).
+            PlayerStats.instance.ChangeFans(false, new Securelong((long)(money * game.rate / 200)));
             PushSent.instance.SetSMS("Продажи", game.nameGame + ": неделя " + (game.CountWeek + 1).ToString() + ", скачиваний " + game.DowlnWeek[game.CountWeek].ToString(), "<color=#30B454>+" + money.ToString() + "</color>", 0);
             game.CountWeek++;
             // Шумиха спадает к концу продаж.

@@ -59,10 +59,16 @@ public class CreateGameTests
         Assert.Equal((1, game.rate, 1), (play.Sv.statsPlayer.allGameKol, play.Sv.statsPlayer.avergRate, play.Sv.statsPlayer.kolIndi));
 
         long before = PlayerStats.instance.Data.Money;
+        Assert.Equal(0, (long)PlayerStats.instance.Data.Fans);
         play.Days(7);
         Assert.Equal(1, game.CountWeek);
         Assert.Equal(before + game.Money, (long)PlayerStats.instance.Data.Money);
-        play.Days(78);
+        // Fans come with the week's pay, by the mark, and lift the next downloads only a few times.
+        Assert.Equal((long)(game.Money * game.rate / 200), (long)PlayerStats.instance.Data.Fans);
+        PlayerStats.instance.Data.Fans = new Securelong(50000);
+        play.Days(7);
+        Assert.InRange(game.DowlnWeek[1], 1, 4 * game.DowlnWeek[0]);
+        play.Days(71);
         Assert.Empty(play.Sv.gameReliz);
         Assert.False(play.Sv.gameRelizBool);
         Assert.Equal((game.Money, game.Money, (int)game.DowlnAll), (play.Sv.statsPlayer.moneyGame, play.Sv.statsPlayer.maxMoney, play.Sv.statsPlayer.maxDowln));

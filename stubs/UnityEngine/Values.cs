@@ -76,6 +76,7 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static int Abs(int value) => Math.Abs(value);
         public static float Abs(float value) => Math.Abs(value);
+        public static float Log10(float value) => (float)Math.Log10(value);
     }
 
     public static class Debug
