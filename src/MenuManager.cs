@@ -69,10 +69,9 @@ public class MenuManager : MonoBehaviour {
             // GameNewsCol above 3 overflows NewsPoolTE and PoolInd.
             PoolInd[i] = int.Parse(NewsPoolTE[i].Substring(NewsPoolTE[i].Length - 1));
         }
-        // Starts the rotation at a random entry; with GameNewsCol of 0, Range(0, 0) returns 0 and
-        // NewsSlider then reads an unset slot.
+        // Starts the rotation at a random entry; with GameNewsCol of 0 there is no news to turn.
         TempNews = UnityEngine.Random.Range(0, ColNews);
-        StartCoroutine("NewsSlider");
+        if (ColNews > 0) StartCoroutine("NewsSlider");
     }
     #endregion
     #region Обработка
@@ -443,13 +442,13 @@ public class MenuManager : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Goes back one level: from a sub-page of either store to its first page, otherwise to the
+    /// Goes back one level: from a sub-page of the open store to its first page, otherwise to the
     /// shop home tab.
     /// </summary>
     public void CloseVkladkiShop() {
-        if (CloseVkladkaAvito > 0)
+        if (CloseVkladka == 1 && CloseVkladkaAvito > 0)
             SelectVkladkaAvito(0);
-        else if (CloseVkladkaIvidel > 0)
+        else if (CloseVkladka == 2 && CloseVkladkaIvidel > 0)
             SelectVkladkaIvidel(0);
         else
             SelectVkladka(0);

@@ -115,13 +115,13 @@ public class MiniGame : MonoBehaviour
 
 		MiniGames[id].SetActive(true);
 		MiniGamePanel.enabled = true;
+		time = 0f;
 		if (id == 0)
 		{
 			// Int overload excludes the max, so 2 to 4 blocks must be finished to win.
 			col = UnityEngine.Random.Range(2, 5);
 			idText = 0;
 			Console.text = string.Empty;
-			time = 0f;
 			timeEnd = UnityEngine.Random.Range(4.5f, 7.5f);
 			idBloc = UnityEngine.Random.Range(0, LangManager.Instance.lng.MiniGame_1.Length);
 			idBttn = UnityEngine.Random.Range(0, PressTE.Length);

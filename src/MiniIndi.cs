@@ -771,6 +771,7 @@ public class MiniIndi : MonoBehaviour
             for (int i = 0; i < 8; i++)
             {
                 PlayerSaves.instance.sv.CreatGame.WorkerEnergiStage[i] += localEnergiStage[i];
+                localEnergiStage[i] = 0;
             }
         }
         

@@ -752,7 +752,7 @@ public class PlayerStats : MonoBehaviour
 
                         if (Time.time >= creatgameDeltaDisain)
                         {
-                            bool CirtX = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
+                            bool CirtX = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
                             deltaUpdate = ps.DisainForce + Random.Range(-0.1f, 0.11f);
                             creatgameDeltaDisain = Time.time + deltaUpdate;
                             // The design tick uses the complement of the same percent. A

@@ -832,7 +832,7 @@ public class ShopScript : MonoBehaviour
     }
     public void ExploreLitra(int id)
     {
-        if (!GetSkill(id))
+        if (!GetSkill(id) && PlayerSaves.instance.sv.LVL >= SkillLVL[id])
         {
             if (PlayerSaves.instance.sv.sience > 0)
             {

@@ -144,9 +144,14 @@ public class StartMenu : MonoBehaviour {
             poolInd[i] = Int32.Parse(newsPoolTE[i].Substring(newsPoolTE[i].Length - 1));
         }
 
-        // With colNews of 0 this yields 0 and NewsSlider indexes an empty slot.
+        // With colNews of 0 there is no news to turn.
         tempNews = UnityEngine.Random.Range(0, colNews);
-        StartCoroutine("NewsSlider");
+        if (colNews > 0) StartCoroutine("NewsSlider");
+    }
+
+    // Updated is static: a menu that is gone must not stay subscribed.
+    void OnDestroy() {
+        RemoteSettings.Updated -= HandleRemoteUpdate;
     }
 
     IEnumerator NewsSlider() {

@@ -35,6 +35,10 @@ public class CalendarTests
         play.Do("PushSent.CloseNews", "wait 5.1");
         Assert.Contains("Times/Timers[0]: 02/01/07", play.Screen);
         Assert.DoesNotContain("PanelNews", play.Screen);
+
+        Date(play, 12, 7, 8);
+        play.Do("wait 5.1");
+        Assert.Contains("PanelNews[1]/ZagalovokNews: " + LangManager.Instance.lng.NewsArray[26].Text1, play.Screen);
     }
 
     [Fact]

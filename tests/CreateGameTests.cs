@@ -34,6 +34,7 @@ public class CreateGameTests
         Assert.Equal(9000, (long)PlayerStats.instance.Data.Money);
         Assert.Equal(("Foo", 1000, 6), (play.Sv.GameConcept.nameGame, play.Sv.GameConcept.minusMoney, play.Sv.GameConcept.yearGame));
 
+        (play.Sv.texnolPlayer, play.Sv.disainPlayer) = (1000, 0);
         for (int stage = 1; stage <= 3; stage++)
         {
             while (!MiniIndi.instance.StagePanel[0].activeSelf) play.Days(1);
@@ -45,6 +46,9 @@ public class CreateGameTests
         while (play.Sv.CreatGame.Stage != 4) play.Days(1);
         int points = play.Sv.CreatGame.TexnolBall + play.Sv.CreatGame.DisainBall;
         Assert.True(points > 0);
+        // Each skill has its own chance of a double point.
+        Assert.Contains("TexnolBall(Clone)/Text: +2", play.Screen);
+        Assert.DoesNotContain("DisainBall(Clone)/Text: +2", play.Screen);
         play.Days(2);
         play.Do("MenuManager.CreatPanel");
         Assert.Contains("Creat/NameGameTE: Foo", play.Screen);

@@ -56,6 +56,10 @@ public class ShopTests
         Assert.False(play.Sv.unlockCPU[2]);
         Assert.Equal(1205, play.Money);
         Notice(play);
+
+        // Back from the home tab, a store page left open earlier is not the one to go back to.
+        play.Do("MenuManager.SelectVkladka 0", "MenuManager.CloseVkladkiShop");
+        Assert.Contains("HttpShop: Home page", play.Screen);
     }
 
     [Fact]
@@ -101,8 +105,8 @@ public class ShopTests
         play.Sv.sience = 252;
         for (int i = 0; i < 250; i++) play.Do("ShopScript.ExploreLitra 1");
         Assert.Equal("Изучено", Column(play, "BlockLitra", 2)[0]);
-        play.Do("ShopScript.ExploreLitra 1");
-        Assert.Equal(2, play.Sv.sience);
+        play.Do("ShopScript.ExploreLitra 1", "ShopScript.ExploreLitra 2");
+        Assert.Equal((2, 0), (play.Sv.sience, play.Sv.unlockSkillLitra[2]));
 
         play.Sv.isStudio = true;
         play.Do("MenuManager.SelectVkladka 3");

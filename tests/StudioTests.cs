@@ -97,6 +97,25 @@ public class StudioTests
     }
 
     [Fact]
+    public void EachStageOfTheLargestGameAddsItsWorkersEnergyOnce()
+    {
+        using var play = Studio(new Play().NewGame());
+        play.Do("MenuManager.CreatPanel");
+        while (Tutors.instance) play.Do("Tutors.NextPage_Creat");
+        play.Do("ConceptGame.SelectSize 3", "ConceptGame.SetName Big", "ConceptGame.SelectShanr 0", "ConceptGame.SelectTematic " + play.Sv.sortTematiks[0],
+            "ConceptGame.SelectPlatform 0", "ConceptGame.SelectEngien 0", "ConceptGame.SureConcept");
+        for (int stage = 1; stage <= 2; stage++)
+        {
+            while (!MiniIndi.instance.StagePanel[0].activeSelf) play.Days(1);
+            // Three panels of 45 x 1/2 each for the worker with equal skills.
+            play.Do("MiniIndi.NextPage");
+            Assert.Contains("Worker[0]/Text0: " + 66 * stage + "%", play.Screen);
+            while (MiniIndi.instance.StagePanel[0].activeSelf || MiniIndi.instance.StagePanel[1].activeSelf) play.Do("MiniIndi.NextPage");
+            Assert.Equal(66 * stage, play.Sv.CreatGame.WorkerEnergiStage[0]);
+        }
+    }
+
+    [Fact]
     public void TheBuildingIsUpgradedWhenTheMoneyAllows()
     {
         using var play = Studio(new Play().NewGame());

@@ -103,13 +103,8 @@ namespace UnityEngine
         {
             if (!pending) return;
             pending = false;
-            if (Updated == null) return;
-            foreach (UpdatedEventHandler handler in Updated.GetInvocationList())
-            {
-                // A handler left by a script of an unloaded scene has nothing left to update.
-                if (handler.Target is Object owner && !owner) continue;
-                Engine.Guard(() => handler());
-            }
+            // As in Unity, a handler that throws stops the ones after it.
+            if (Updated != null) Engine.Guard(() => Updated());
         }
     }
 }
