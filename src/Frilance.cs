@@ -209,14 +209,14 @@ public class Frilance : MonoBehaviour
     /// </summary>
     public void EndFrilance()
     {
-        int mayWork = PlayerSaves.instance.sv.selectFrilanceWork.moneyWork;
+        int moneyWork = PlayerSaves.instance.sv.selectFrilanceWork.moneyWork;
         if (PlayerSaves.instance.sv.selectFrilanceWork.timeWork >= 0 && PlayerSaves.instance.sv.selectFrilanceWork.texnolShar <= 0 && PlayerSaves.instance.sv.selectFrilanceWork.disainShar <= 0)
         {
-            PlayerStats.instance.ChangeMoney(false, new Securelong(mayWork));//Добавление денег
-            PushSent.instance.SetSMS("CodeHunter", "С вами приятно иметь дело! Вот обещанная сумма.", "<color=#30B454>+" + mayWork.ToString() + "</color>", 0);
+            PlayerStats.instance.ChangeMoney(false, new Securelong(moneyWork));//Добавление денег
+            PushSent.instance.SetSMS("CodeHunter", "С вами приятно иметь дело! Вот обещанная сумма.", "<color=#30B454>+" + moneyWork.ToString() + "</color>", 0);
 
-            PlayerSaves.instance.sv.statsPlayer.allMoney += mayWork;
-            PlayerSaves.instance.sv.statsPlayer.moneyFrillance += mayWork;
+            PlayerSaves.instance.sv.statsPlayer.allMoney += moneyWork;
+            PlayerSaves.instance.sv.statsPlayer.moneyFrillance += moneyWork;
 
             EndFrillanceNULL();
         }
@@ -224,8 +224,8 @@ public class Frilance : MonoBehaviour
         {
             if (PlayerSaves.instance.sv.selectFrilanceWork.texnolShar >= 0 || PlayerSaves.instance.sv.selectFrilanceWork.disainShar >= 0)
             {
-                PlayerStats.instance.ChangeMoney(true, new Securelong((long)(mayWork * 0.35f)));//Списание неустойки
-                PushSent.instance.SetSMS("CodeHunter", "Вы не вошли в срок работы. Прошу выплатить неустойку!", "<color=#C93131>-" + ((long)(mayWork * 0.35f)).ToString() + "</color>", 0);
+                PlayerStats.instance.ChangeMoney(true, new Securelong((long)(moneyWork * 0.35f)));//Списание неустойки
+                PushSent.instance.SetSMS("CodeHunter", "Вы не вошли в срок работы. Прошу выплатить неустойку!", "<color=#C93131>-" + ((long)(moneyWork * 0.35f)).ToString() + "</color>", 0);
 
                 EndFrillanceNULL();
             }

@@ -510,7 +510,7 @@ public class MiniIndi : MonoBehaviour
                 for (int k = 0; k < 3; k++)
                 {
                     PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, k] = i;
-                    float temp1 = PlayerSaves.instance.sv.Studio.ListWorker[i].Disain + PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol;
+                    float skillSum = PlayerSaves.instance.sv.Studio.ListWorker[i].Disain + PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol;
                     // ColTrueCH is indexed by stage minus one and then by panel. True means the
                     // Texnol share is subtracted, false means the Disain share.
                     if (ColTrueCH[PlayerSaves.instance.sv.CreatGame.Stage - 1][k])
@@ -518,11 +518,11 @@ public class MiniIndi : MonoBehaviour
                         // Energy added is 45 times the worker's share of the opposite skill.
                         // Example: Texnol 30, Disain 70 on a true panel gives 45 * (1 - 30/100) =
                         // 31.5, cast down to 31.
-                        localEnergiStage[i] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / temp1));
+                        localEnergiStage[i] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / skillSum));
                     }
                     else
                     {
-                        localEnergiStage[i] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[i].Disain / temp1));
+                        localEnergiStage[i] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[i].Disain / skillSum));
                     }
                 }
                 break;
@@ -537,28 +537,28 @@ public class MiniIndi : MonoBehaviour
         {
             // The old worker's contribution is removed with the same formula used to add it, so
             // localEnergiStage always holds the sum for the current assignments.
-            float temp1 = PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Disain + PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Texnol;
+            float skillSum = PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Disain + PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Texnol;
             if (ColTrueCH[PlayerSaves.instance.sv.CreatGame.Stage - 1][idPanel])
             {
-                localEnergiStage[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]] -= (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Texnol / temp1));
+                localEnergiStage[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]] -= (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Texnol / skillSum));
             }
             else
             {
-                localEnergiStage[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]] -= (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Disain / temp1));
+                localEnergiStage[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]] -= (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel]].Disain / skillSum));
             }
 
             PlayerSaves.instance.sv.CreatGame.StageIdWorker[PlayerSaves.instance.sv.CreatGame.Stage - 1, idPanel] = id;
-            Debug.Log(PlayerSaves.instance.sv.Studio.ListWorker[id].Texnol / temp1);
-            Debug.Log(PlayerSaves.instance.sv.Studio.ListWorker[id].Disain / temp1);
-            // temp1 is recomputed for the new worker before their contribution is added.
-            temp1 = PlayerSaves.instance.sv.Studio.ListWorker[id].Disain + PlayerSaves.instance.sv.Studio.ListWorker[id].Texnol;
+            Debug.Log(PlayerSaves.instance.sv.Studio.ListWorker[id].Texnol / skillSum);
+            Debug.Log(PlayerSaves.instance.sv.Studio.ListWorker[id].Disain / skillSum);
+            // skillSum is recomputed for the new worker before their contribution is added.
+            skillSum = PlayerSaves.instance.sv.Studio.ListWorker[id].Disain + PlayerSaves.instance.sv.Studio.ListWorker[id].Texnol;
             if (ColTrueCH[PlayerSaves.instance.sv.CreatGame.Stage - 1][idPanel])
             {
-                localEnergiStage[id] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[id].Texnol / temp1));
+                localEnergiStage[id] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[id].Texnol / skillSum));
             }
             else
             {
-                localEnergiStage[id] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[id].Disain / temp1));
+                localEnergiStage[id] += (int)(45 * (1 - PlayerSaves.instance.sv.Studio.ListWorker[id].Disain / skillSum));
             }
             ViewWorkerStage();
         }

@@ -692,7 +692,7 @@ public class PlayerStats : MonoBehaviour
                     {
                         // Crit when a random int from 10 up to 399 (or 1099 for a studio) is below
                         // the skill, so a skill of 200 outside a studio crits about half the time.
-                        bool CirtX = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
+                        bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
                         if (Time.time >= frillanceDeltaTexnol)
                         {
                             // A jitter of -0.1 to +0.11 s keeps the two skill ticks from falling
@@ -704,20 +704,20 @@ public class PlayerStats : MonoBehaviour
                             // point.
                             if (Random.Range(0, 2f) > 0.5f)
                             {
-                                MenuManager.instance.PlusTexnol(true, CirtX);
+                                MenuManager.instance.PlusTexnol(true, crit);
                             }
                         }
                     }
                     if (PlayerSaves.instance.sv.selectFrilanceWork.disainShar > 0)
                     {
-                        bool CirtX = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
+                        bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
                         if (Time.time >= frillanceDeltaDisain)
                         {
                             deltaUpdate = ps.DisainForce + Random.Range(-0.1f, 0.11f);
                             frillanceDeltaDisain = Time.time + deltaUpdate;
                             if (Random.Range(0, 2f) > 0.5f)
                             {
-                                MenuManager.instance.PlusDisain(true, CirtX);
+                                MenuManager.instance.PlusDisain(true, crit);
                             }
                         }
                     }
@@ -733,7 +733,7 @@ public class PlayerStats : MonoBehaviour
                     {
                         if (Time.time >= creatgameDeltaTexnol)
                         {
-                            bool CirtX = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
+                            bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
                             deltaUpdate = ps.TexnolForce + Random.Range(-0.1f, 0.11f);
                             creatgameDeltaTexnol = Time.time + deltaUpdate;
                             // GameKoefTexnol holds a percent chance per stage (Stage - 1) and time
@@ -741,7 +741,7 @@ public class PlayerStats : MonoBehaviour
                             // 30% chance to add a bug.
                             if (Random.Range(0, 100f) < MiniIndi.instance.GameKoefTexnol[PlayerSaves.instance.sv.CreatGame.Stage - 1, (int)PlayerSaves.instance.sv.CreatGame.StageTimeInt])
                             {
-                                MenuManager.instance.PlusTexnol(false, CirtX);
+                                MenuManager.instance.PlusTexnol(false, crit);
                                 instance.UpdateLVL();
                             }
                             else if(Random.Range(0, 100f) < 30)
@@ -752,14 +752,14 @@ public class PlayerStats : MonoBehaviour
 
                         if (Time.time >= creatgameDeltaDisain)
                         {
-                            bool CirtX = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
+                            bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
                             deltaUpdate = ps.DisainForce + Random.Range(-0.1f, 0.11f);
                             creatgameDeltaDisain = Time.time + deltaUpdate;
                             // The design tick uses the complement of the same percent. A
                             // coefficient of 70 gives tech 70% and design 30%.
                             if (Random.Range(0, 100f) >= MiniIndi.instance.GameKoefTexnol[PlayerSaves.instance.sv.CreatGame.Stage - 1, (int)PlayerSaves.instance.sv.CreatGame.StageTimeInt])
                             {
-                                MenuManager.instance.PlusDisain(false, CirtX);
+                                MenuManager.instance.PlusDisain(false, crit);
                                 instance.UpdateLVL();
                             }
                             else if (Random.Range(0, 100f) < 30)

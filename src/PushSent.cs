@@ -122,9 +122,9 @@ public class PushSent : MonoBehaviour
         // Cards and their data share indexes, and index KolSMS-1 is the card just created.
         SMS.Add(Instantiate(PrefabsSMS, PanelInf));
         MenuManager.instance.ChatTutorsSound();
-        var a = SMS[KolSMS-1].transform.Find("Panels").Find(NameSmsChild[_sms[KolSMS-1].id]).gameObject;
-        a.SetActive(true);
-        Text[] t = a.GetComponentsInChildren<Text>();
+        var panel = SMS[KolSMS-1].transform.Find("Panels").Find(NameSmsChild[_sms[KolSMS-1].id]).gameObject;
+        panel.SetActive(true);
+        Text[] t = panel.GetComponentsInChildren<Text>();
         t[0].text = _sms[KolSMS - 1].MonText;
         t[1].text = _sms[KolSMS - 1].infText;
         t[2].text = _sms[KolSMS - 1].Name;
@@ -533,10 +533,10 @@ public class PushSent : MonoBehaviour
     {
         // For example, day 5, month 6 and year 9 give "050609". Values of 100 or more print all
         // their digits and match no entry.
-        var a = PlayerSaves.instance.sv.day.ToString("00") + PlayerSaves.instance.sv.mouth.ToString("00") + PlayerSaves.instance.sv.year.ToString("00");
+        var date = PlayerSaves.instance.sv.day.ToString("00") + PlayerSaves.instance.sv.mouth.ToString("00") + PlayerSaves.instance.sv.year.ToString("00");
         for (int i = 0; i < NewsTime.Length; i++)
         {
-            if (a == NewsTime[i])
+            if (date == NewsTime[i])
             {
                 // Every match queues a panel-1 news item with press panel 1. Text1 becomes the
                 // headline and Text2 the body.

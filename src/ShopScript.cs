@@ -1036,7 +1036,7 @@ public class ShopScript : MonoBehaviour
                 break;
         }
     }
-    public void PlusCard(bool notRandom = false, int idCrad = 0, int ColCard = 0)
+    public void PlusCard(bool notRandom = false, int idCard = 0, int ColCard = 0)
     {
         if (!notRandom)
         {
@@ -1117,7 +1117,7 @@ public class ShopScript : MonoBehaviour
         {
             for (int i = 0; i < ColCard; i++)
             {
-                SetPachka(idCrad, idCrad == 2 ? 0 : 2);
+                SetPachka(idCard, idCard == 2 ? 0 : 2);
             }
         }
         ViewCode();

@@ -22,32 +22,32 @@ public class StudioScript : MonoBehaviour
 
             }
         }
-        for (int k = 0; k < 8; k++)
+        for (int i = 0; i < 8; i++)
         {
-            for (int l = 0; l < 6; l++)
+            for (int j = 0; j < 6; j++)
             {
-                this.SharikPoolTexnol[k, l] = Instantiate(MenuManager.instance.PrefTexnol, this.Workerobj[k].transform.Find("SharPannel")).GetComponent<Balls>();
+                this.SharikPoolTexnol[i, j] = Instantiate(MenuManager.instance.PrefTexnol, this.Workerobj[i].transform.Find("SharPannel")).GetComponent<Balls>();
             }
         }
-        for (int m = 0; m < 8; m++)
+        for (int i = 0; i < 8; i++)
         {
-            for (int n = 0; n < 6; n++)
+            for (int j = 0; j < 6; j++)
             {
-                this.SharikPoolBag[m, n] = Instantiate(MenuManager.instance.PrefBag, this.Workerobj[m].transform.Find("SharPannel")).GetComponent<Balls>();
+                this.SharikPoolBag[i, j] = Instantiate(MenuManager.instance.PrefBag, this.Workerobj[i].transform.Find("SharPannel")).GetComponent<Balls>();
             }
         }
         // The player's own figure (GG) gets its own six-ball pools for each kind.
-        for (int i2 = 0; i2 < 6; i2++)
+        for (int i = 0; i < 6; i++)
         {
-            this.SharikPoolDisainGG[i2] = Instantiate(MenuManager.instance.PrefDisain, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
+            this.SharikPoolDisainGG[i] = Instantiate(MenuManager.instance.PrefDisain, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
         }
-        for (int i3 = 0; i3 < 6; i3++)
+        for (int i = 0; i < 6; i++)
         {
-            this.SharikPoolTexnolGG[i3] = Instantiate(MenuManager.instance.PrefTexnol, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
+            this.SharikPoolTexnolGG[i] = Instantiate(MenuManager.instance.PrefTexnol, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
         }
-        for (int i4 = 0; i4 < 6; i4++)
+        for (int i = 0; i < 6; i++)
         {
-            this.SharikPoolBagGG[i4] = Instantiate(MenuManager.instance.PrefBag, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
+            this.SharikPoolBagGG[i] = Instantiate(MenuManager.instance.PrefBag, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
         }
     }
     public static StudioScript instance { get; set; }

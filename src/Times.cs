@@ -323,9 +323,9 @@ public class Times : MonoBehaviour
             Timers[i].text = TimeStr;
         }
     }
-    public void PauseAllGame(bool Bools)
+    public void PauseAllGame(bool pause)
     {
-        pauseBool = Bools;
+        pauseBool = pause;
     }
 
 }

@@ -396,22 +396,22 @@ public class ZnaniaScript : MonoBehaviour
         //инкремент изучения
         if (PlayerSaves.instance.sv.sience > 0)
         {
-            int p = 0;
-            // Reverse lookup from object index to position; if Number is absent, p stays 0 and
+            int position = 0;
+            // Reverse lookup from object index to position; if Number is absent, position stays 0 and
             // position 0 gets the point.
             for (int i = 0; i < TematicksTransformArray.Length; i++)
                 if (PlayerSaves.instance.sv.sortTematiks[i] == Number)
                 {
-                    p = i;
+                    position = i;
                 }
             //Плюс 1 изучение режима
-            PlayerSaves.instance.sv.UnlockTematick[p]++;
+            PlayerSaves.instance.sv.UnlockTematick[position]++;
             //Минус -1 Исследования
             PlayerSaves.instance.sv.sience--;
 
             MenuManager.instance.UpParametrSound();
 
-            ScoreTemat[Number].text = PlayerSaves.instance.sv.UnlockTematick[p].ToString() + "/25";
+            ScoreTemat[Number].text = PlayerSaves.instance.sv.UnlockTematick[position].ToString() + "/25";
 
             PlayerSaves.instance.sv.LVLscore++;
 
