@@ -127,8 +127,7 @@ public class MiniGame : MonoBehaviour
 			idBttn = UnityEngine.Random.Range(0, PressTE.Length);
 			for (int j = 0; j < PressTE.Length; j++)
 			{
-				int num = UnityEngine.Random.Range(0, Haos.Length);
-				PressTE[j].text = Haos[num];
+				PressTE[j].text = Haos[UnityEngine.Random.Range(0, Haos.Length)];
 				// Index 1 is the normal color and index 0 marks a wrong press, so RedGray needs
 				// two entries.
 				PressTE[j].color = RedGray[1];
@@ -166,8 +165,7 @@ public class MiniGame : MonoBehaviour
 		idBttn = UnityEngine.Random.Range(0, PressTE.Length);
 		for (int i = 0; i < PressTE.Length; i++)
 		{
-			int num = UnityEngine.Random.Range(0, Haos.Length);
-			PressTE[i].text = Haos[num];
+			PressTE[i].text = Haos[UnityEngine.Random.Range(0, Haos.Length)];
 			PressTE[i].color = RedGray[1];
 		}
 
@@ -218,10 +216,10 @@ public class MiniGame : MonoBehaviour
 		{
 			if (PlayerSaves.instance.sv.workBool)
 			{
-				PushSent.instance.SetSMS(LangManager.Instance.lng.IzdatelFrilance[PlayerSaves.instance.sv.selectFrilanceWork.izdatel], "Нам не понравилось, сделайте так.", "<color=#FFC300>+" + (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f) + "</color>  <color=#2AC4EC>+" + (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f) + "</color>", 0);
+				PushSent.instance.SetSMS(LangManager.Instance.lng.IzdatelFrilance[PlayerSaves.instance.sv.selectFrilanceWork.izdatel], "Нам не понравилось, сделайте так.", "<color=#FFC300>+" + (int)(PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f) + "</color>  <color=#2AC4EC>+" + (int)(PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f) + "</color>", 0);
 				// Each share grows by 20%, truncated by the int cast: 10 becomes 12 and 4 stays 4.
-				PlayerSaves.instance.sv.selectFrilanceWork.texnolShar += (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f);
-				PlayerSaves.instance.sv.selectFrilanceWork.disainShar += (int)((float)PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f);
+				PlayerSaves.instance.sv.selectFrilanceWork.texnolShar += (int)(PlayerSaves.instance.sv.selectFrilanceWork.texnolShar * 0.2f);
+				PlayerSaves.instance.sv.selectFrilanceWork.disainShar += (int)(PlayerSaves.instance.sv.selectFrilanceWork.disainShar * 0.2f);
 			}
 
 			if (PlayerSaves.instance.sv.gameCreatBool)

@@ -505,7 +505,7 @@ public class PlayerStats : MonoBehaviour
             }
             else
             {
-                ChangeMoney(true, new Securelong((long)350));
+                ChangeMoney(true, new Securelong(350));
                 PushSent.instance.SetSMS("Банк", "Отчисление с карты(Еда):", "<color=#C93131>-350</color>", 0);
                 PlayerSaves.instance.sv.energi = Mathf.Clamp(PlayerSaves.instance.sv.energi + 25, 0, 100);
                 UpdateEnergi();
@@ -514,7 +514,7 @@ public class PlayerStats : MonoBehaviour
         }
         else
         {
-            ChangeMoney(true, new Securelong((long)350));
+            ChangeMoney(true, new Securelong(350));
             PushSent.instance.SetSMS("Банк", "Отчисление с карты(Еда):", "<color=#C93131>-350</color>", 0);
             PlayerSaves.instance.sv.energi = Mathf.Clamp(PlayerSaves.instance.sv.energi + 75, 0, 100);
             UpdateEnergi();
@@ -532,7 +532,7 @@ public class PlayerStats : MonoBehaviour
         }
         else
         {
-            ChangeMoney(true, new Securelong((long)2750));
+            ChangeMoney(true, new Securelong(2750));
             PushSent.instance.SetSMS("Банк", "Отчисление с карты:(лечение)", "<color=#C93131>-2750</color>", 0);
             Rewiev();
         }
@@ -692,7 +692,7 @@ public class PlayerStats : MonoBehaviour
                     {
                         // Crit when a random int from 10 up to 399 (or 1099 for a studio) is below
                         // the skill, so a skill of 200 outside a studio crits about half the time.
-                        bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
+                        bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer;
                         if (Time.time >= frillanceDeltaTexnol)
                         {
                             // A jitter of -0.1 to +0.11 s keeps the two skill ticks from falling
@@ -710,7 +710,7 @@ public class PlayerStats : MonoBehaviour
                     }
                     if (PlayerSaves.instance.sv.selectFrilanceWork.disainShar > 0)
                     {
-                        bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
+                        bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer;
                         if (Time.time >= frillanceDeltaDisain)
                         {
                             deltaUpdate = ps.DisainForce + Random.Range(-0.1f, 0.11f);
@@ -733,7 +733,7 @@ public class PlayerStats : MonoBehaviour
                     {
                         if (Time.time >= creatgameDeltaTexnol)
                         {
-                            bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer ? true : false;
+                            bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.texnolPlayer;
                             deltaUpdate = ps.TexnolForce + Random.Range(-0.1f, 0.11f);
                             creatgameDeltaTexnol = Time.time + deltaUpdate;
                             // GameKoefTexnol holds a percent chance per stage (Stage - 1) and time
@@ -752,7 +752,7 @@ public class PlayerStats : MonoBehaviour
 
                         if (Time.time >= creatgameDeltaDisain)
                         {
-                            bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer ? true : false;
+                            bool crit = Random.Range(10, PlayerSaves.instance.sv.isStudio ? 1100 : 400) < PlayerSaves.instance.sv.disainPlayer;
                             deltaUpdate = ps.DisainForce + Random.Range(-0.1f, 0.11f);
                             creatgameDeltaDisain = Time.time + deltaUpdate;
                             // The design tick uses the complement of the same percent. A
@@ -861,7 +861,7 @@ public class PlayerStats : MonoBehaviour
     public void StatsPlayer()
     {
         KolGame.text = "Создано игры:\n<color=#0C9CDBFF><size=60>" + PlayerSaves.instance.sv.statsPlayer.allGameKol.ToString() + "</size></color>";
-        AvageRate.text = "Средняя оценка:\n<color=#A0C15AFF><size=60>" + (PlayerSaves.instance.sv.statsPlayer.allGameKol > 0 ? (PlayerSaves.instance.sv.statsPlayer.avergRate / (float)PlayerSaves.instance.sv.statsPlayer.allGameKol).ToString(".##") : "0") + "</size></color>";
+        AvageRate.text = "Средняя оценка:\n<color=#A0C15AFF><size=60>" + (PlayerSaves.instance.sv.statsPlayer.allGameKol > 0 ? (PlayerSaves.instance.sv.statsPlayer.avergRate / PlayerSaves.instance.sv.statsPlayer.allGameKol).ToString(".##") : "0") + "</size></color>";
         AvageMoney.text = "Ср. доход с игры:\n<color=#30B454FF><size=60>" + (PlayerSaves.instance.sv.statsPlayer.allGameKol > 0 ? (PlayerSaves.instance.sv.statsPlayer.moneyGame / PlayerSaves.instance.sv.statsPlayer.allGameKol).ToString() : "0") + "</size></color>";
         MaxMoneyGame.text = "MAX. доход с игры:\n<color=#30B454FF><size=60>" + PlayerSaves.instance.sv.statsPlayer.maxMoney + "</size></color>";
         AllMoney.text = "Всего заработано: <color=#30B454FF><size=55>" + PlayerSaves.instance.sv.statsPlayer.allMoney + "</size></color>";

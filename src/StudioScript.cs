@@ -108,7 +108,7 @@ public class StudioScript : MonoBehaviour
         GGobj.GetComponent<RectTransform>().localPosition = Studios[PlayerSaves.instance.sv.Studio.Number].GG;
         // The player's energy is on a fixed 0..100 scale, unlike workers, who each have their own
         // maxEnergi.
-        GGobj.GetComponentsInChildren<Image>()[1].fillAmount = (float)PlayerSaves.instance.sv.energi / 100;
+        GGobj.GetComponentsInChildren<Image>()[1].fillAmount = PlayerSaves.instance.sv.energi / 100;
     }
 
     public void UpdateEnergiWorker()
@@ -172,7 +172,7 @@ public class StudioScript : MonoBehaviour
                             // of -0.1 to 0.11 seconds. With Texnol 0 and Speed 0 the base is
                             // 1.4375 s; with both at 1000 it is 0.5 s, so skill shortens the gap
                             // by at most 0.9375 s.
-                            deltaUpdate = 2f - ((0.3515625f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
+                            deltaUpdate = 2f - ((0.3515625f * PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
                             frillanceDeltaTexnol[i] = Time.time + deltaUpdate;
                             // Random.Range(0f, 2f) > 0.5 passes about three times in four, so a
                             // tick can elapse without granting a point.
@@ -183,7 +183,7 @@ public class StudioScript : MonoBehaviour
                         }
                         if (PlayerSaves.instance.sv.selectFrilanceWork.disainShar > 0 && Time.time >= frillanceDeltaDisain[i])
                         {
-                            deltaUpdate = 2f - ((0.3515625f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Disain / 1000) + (0.5859375f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
+                            deltaUpdate = 2f - ((0.3515625f * PlayerSaves.instance.sv.Studio.ListWorker[i].Disain / 1000) + (0.5859375f * PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
                             frillanceDeltaDisain[i] = Time.time + deltaUpdate;
                             if (Random.Range(0f, 2f) > 0.5f)
                             {
@@ -203,7 +203,7 @@ public class StudioScript : MonoBehaviour
                         {
                             if (Time.time >= creatgameDeltaTexnol[i])
                             {
-                                deltaUpdate = 2f - ((0.3515625f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
+                                deltaUpdate = 2f - ((0.3515625f * PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
                                 creatgameDeltaTexnol[i] = Time.time + deltaUpdate;
                                 // GameKoefTexnol gives the percent chance that a tick yields a
                                 // tech point for the current creation stage and time slot. Stage
@@ -222,7 +222,7 @@ public class StudioScript : MonoBehaviour
                             {
                                 // The design timer uses the Texnol skill, not Disain, so design
                                 // and tech ticks in game creation run at the same rate.
-                                deltaUpdate = 2f - ((0.3515625f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
+                                deltaUpdate = 2f - ((0.3515625f * PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(-0.1f, 0.11f);
                                 creatgameDeltaDisain[i] = Time.time + deltaUpdate;
                                 // The design roll is the complement of the tech roll: a design
                                 // point is granted when the same percent check fails, so one
@@ -264,7 +264,7 @@ public class StudioScript : MonoBehaviour
         {
             // Bag draining waits an extra 0.5 to 1.5 s compared with the work ticks, so bag
             // removal is slower than bag creation.
-            deltaUpdate = 2f - ((0.3515625f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * (float)PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(0.5f, 1.5f);
+            deltaUpdate = 2f - ((0.3515625f * PlayerSaves.instance.sv.Studio.ListWorker[i].Texnol / 1000) + (0.5859375f * PlayerSaves.instance.sv.Studio.ListWorker[i].Speed / 1000) + 0.5625f) + Random.Range(0.5f, 1.5f);
             creatgameDelatBag[i] = Time.time + deltaUpdate;
             // Random.Range(0f, 2.5f) > 0.5 passes about four times in five.
             if (Random.Range(0f, 2.5f) > 0.5f)
@@ -753,7 +753,6 @@ public class StudioScript : MonoBehaviour
     }
     bool chekStageFunc()
     {
-        bool condition = false;
         for (int i = 0; i < FuncArray.Length; i++)
         {
             if (FuncArray[i] == true)
@@ -761,7 +760,7 @@ public class StudioScript : MonoBehaviour
                 return true;
             }
         }
-        return condition;
+        return false;
     }
 
     /// <summary>

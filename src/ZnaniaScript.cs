@@ -116,13 +116,13 @@ public class ZnaniaScript : MonoBehaviour
     {
         // The cap is 1000 for a studio and 300 otherwise; the marker shows while points remain and
         // the skill is not at the cap.
-        bool isOpen = (PlayerSaves.instance.sv.op > 0) && (PlayerSaves.instance.sv.disainPlayer != (PlayerSaves.instance.sv.isStudio ? 1000 : 300)) ? true : false;
+        bool isOpen = (PlayerSaves.instance.sv.op > 0) && (PlayerSaves.instance.sv.disainPlayer != (PlayerSaves.instance.sv.isStudio ? 1000 : 300));
         UpSkill[0].SetActive(isOpen);
 
-        isOpen = (PlayerSaves.instance.sv.op > 0) && (PlayerSaves.instance.sv.texnolPlayer != (PlayerSaves.instance.sv.isStudio ? 1000 : 300)) ? true : false;
+        isOpen = (PlayerSaves.instance.sv.op > 0) && (PlayerSaves.instance.sv.texnolPlayer != (PlayerSaves.instance.sv.isStudio ? 1000 : 300));
         UpSkill[1].SetActive(isOpen);
 
-        isOpen = (PlayerSaves.instance.sv.op > 0) && (PlayerSaves.instance.sv.speedPlayer != (PlayerSaves.instance.sv.isStudio ? 1000 : 300)) ? true : false;
+        isOpen = (PlayerSaves.instance.sv.op > 0) && (PlayerSaves.instance.sv.speedPlayer != (PlayerSaves.instance.sv.isStudio ? 1000 : 300));
         UpSkill[2].SetActive(isOpen);
     }
 
