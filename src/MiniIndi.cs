@@ -768,7 +768,7 @@ public class MiniIndi : MonoBehaviour
         // the only size that shows that page.
         if (PlayerSaves.instance.sv.GameConcept.idGamesize == 3)
         {
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < localEnergiStage.Length; i++)
             {
                 PlayerSaves.instance.sv.CreatGame.WorkerEnergiStage[i] += localEnergiStage[i];
                 localEnergiStage[i] = 0;

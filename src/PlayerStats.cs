@@ -143,27 +143,27 @@ public class PlayerStats : MonoBehaviour
     /// </summary>
     void Start()
     {
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PoolObjectIndi.Length; i++)
         {
             PoolObjectIndi[i] = Instantiate(Prefab, Parent);
             PoolObjectMedium[i] = Instantiate(Prefab, Parent);
             PoolObjectAAA[i] = Instantiate(Prefab, Parent);
         }
         int indexSibl = 1;
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PoolObjectIndi.Length; i++)
         {
             PoolObjectIndi[i].transform.SetSiblingIndex(indexSibl);
             indexSibl++;
         }
         // The extra increment leaves one sibling slot between groups.
         indexSibl++;
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PoolObjectMedium.Length; i++)
         {
             PoolObjectMedium[i].transform.SetSiblingIndex(indexSibl);
             indexSibl++;
         }
         indexSibl++;
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PoolObjectAAA.Length; i++)
         {
             PoolObjectAAA[i].transform.SetSiblingIndex(indexSibl);
             indexSibl++;

@@ -7,7 +7,7 @@ public class ImageGrafic
     public Image[] image = new Image[12];
     public ImageGrafic (Image[] imageS)
     {
-        for (int i = 0;i<12;i++)
+        for (int i = 0;i<image.Length;i++)
         {
             // Copies slots 1..12 of the source, skipping slot 0, so the argument must hold at
             // least 13 images or this throws.

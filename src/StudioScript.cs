@@ -37,15 +37,15 @@ public class StudioScript : MonoBehaviour
             }
         }
         // The player's own figure (GG) gets its own six-ball pools for each kind.
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < SharikPoolDisainGG.Length; i++)
         {
             this.SharikPoolDisainGG[i] = Instantiate(MenuManager.instance.PrefDisain, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
         }
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < SharikPoolTexnolGG.Length; i++)
         {
             this.SharikPoolTexnolGG[i] = Instantiate(MenuManager.instance.PrefTexnol, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
         }
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < SharikPoolBagGG.Length; i++)
         {
             this.SharikPoolBagGG[i] = Instantiate(MenuManager.instance.PrefBag, this.GGobj.transform.Find("SharPannel")).GetComponent<Balls>();
         }
