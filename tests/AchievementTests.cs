@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Job 22: values reach their targets and unlock, once; the panel lists them.</summary>
+/// <summary>Achievements: values reach their targets and unlock, once; the panel lists them.</summary>
 public class AchievementTests
 {
     [Fact]

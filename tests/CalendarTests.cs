@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Job 10: the calendar and its daily events (dated news, offers, platform shares, trends, utilities, the joke).</summary>
+/// <summary>The calendar and its daily events (dated news, offers, platform shares, trends, utilities, the joke).</summary>
 public class CalendarTests
 {
     /// <summary>Sets the date at the start of a day: a day then takes 5 ticks of timeOnSec 1, 5.0 to 5.1 s.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4 and the Play Games part of job 22: the cloud save through the start menu, achievements kept online.</summary>
+/// <summary>The cloud save through the start menu, and achievements kept online by Play Games.</summary>
 public class CloudSaveTests
 {
     [Fact]

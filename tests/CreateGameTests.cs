@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13-15: the concept screen, the stages, debugging, the release, the sales and the statistics.</summary>
+/// <summary>The concept screen, the stages, debugging, the release, the sales and the statistics.</summary>
 public class CreateGameTests
 {
     static int LearnedTopic(Play play) => play.Sv.sortTematiks[0];

@@ -3,7 +3,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 26-31: energy, credit, the cat's prize, level-up, messages and news, the back button.</summary>
+/// <summary>Energy, credit, the cat's prize, level-up, messages and news, the back button.</summary>
 public class PlayerTests
 {
     /// <summary>The start of a day: a day then takes 5.0 to 5.1 s.</summary>

@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Jobs 17-21: the shop's computer parts, devices, books, donations and recruiting.</summary>
+/// <summary>The shop's computer parts, devices, books, donations and recruiting.</summary>
 public class ShopTests
 {
     /// <summary>Text number n of every shown block of that kind, in order.</summary>

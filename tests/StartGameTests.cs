@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 and 9: a new game through the start tutorial, and a saved game that continues.</summary>
+/// <summary>A new game through the start tutorial, and a saved game that continues.</summary>
 public class StartGameTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Scene 0, the start menu: jobs 1, 2, 3, 5 (remote news), 6 and 7.</summary>
+/// <summary>Scene 0, the start menu: the start screen, the language, the settings, remote news, the links and the start.</summary>
 public class StartMenuTests
 {
     /// <summary>A save made by the test (first tutorial done), read at the next start.</summary>

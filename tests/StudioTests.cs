@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 23-25: the studio and its workers, engines, the profile.</summary>
+/// <summary>The studio and its workers, engines, the profile.</summary>
 public class StudioTests
 {
     /// <summary>A studio as StudioPreset leaves it, with one worker in seat 0.</summary>

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 11, 12 and 16: freelance, the hacker's mini-game, knowledge.</summary>
+/// <summary>Freelance, the hacker's mini-game, knowledge.</summary>
 public class WorkTests
 {
     /// <summary>Gives offer n the terms a test needs (the state the job starts from).</summary>
