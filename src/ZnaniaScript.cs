@@ -397,8 +397,8 @@ public class ZnaniaScript : MonoBehaviour
         if (PlayerSaves.instance.sv.sience > 0)
         {
             int position = 0;
-            // Reverse lookup from object index to position; if Number is absent, position stays 0 and
-            // position 0 gets the point.
+            // Reverse lookup from object index to position; if Number is absent, position stays 0
+            // and position 0 gets the point.
             for (int i = 0; i < TematicksTransformArray.Length; i++)
                 if (PlayerSaves.instance.sv.sortTematiks[i] == Number)
                 {
